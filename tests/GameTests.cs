@@ -269,16 +269,17 @@ public class GameTests {
     [Fact]
     public void WhatAJobChangesIsSavedAndReadBackAtTheNextLaunch() {
         string file = Path.GetTempFileName();
-        Host.Reset();
-        Host.UsePlayerPrefsFile(file);
-        Program.LoadScene();
+        void LaunchFromFile() {
+            Host.Reset();
+            Host.UsePlayerPrefsFile(file);
+            Program.LoadScene();
+        }
+        LaunchFromFile();
         Run(0.6f);
         Click("Content/MakeMoney/Beg");
         Assert.Contains("Gold_Num=1", File.ReadAllLines(file));
 
-        Host.Reset();
-        Host.UsePlayerPrefsFile(file);
-        Program.LoadScene();
+        LaunchFromFile();
         Run(0.05f);
         Assert.Equal("1", Gold());
         File.Delete(file);
