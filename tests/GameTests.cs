@@ -56,6 +56,14 @@ public class GameTests {
         return value.ToString("N0");
     }
 
+    /// <summary>
+    /// Rank, then cost, of each job.
+    /// </summary>
+    private static IEnumerable<string> RanksAndCosts(params string[] jobs) {
+        return jobs.SelectMany(job => new[] {
+            Text("Content/MakeMoney/" + job + "/Rank/Number"), Text("Content/MakeMoney/" + job + "/Cost/Number") });
+    }
+
     private static string Gold() {
         return Text("Top/Gold/Number");
     }
@@ -71,8 +79,7 @@ public class GameTests {
         Assert.Equal("7", Text("Content/Time/Number"));
         Assert.Equal("2", Text("Content/Equip/Number"));
         Assert.Equal(new[] { "3", "200", "4", N(2500), "5", N(12000), "6", 20000000L.ToString("E2") },
-            new[] { "Beg", "Pick", "Work", "Shop" }.SelectMany(job => new[] {
-                Text("Content/MakeMoney/" + job + "/Rank/Number"), Text("Content/MakeMoney/" + job + "/Cost/Number") }));
+            RanksAndCosts("Beg", "Pick", "Work", "Shop"));
         Assert.Equal(new[] { ShowUIManage.detail_GameStart }, Popups());
         Run(1);
         Assert.Equal("99", Text("Top/VIP/Number"));
@@ -117,8 +124,7 @@ public class GameTests {
         }
         Assert.Equal("0", Gold());
         Assert.Equal(new[] { "2", N(1000), "1", N(2000), "1", N(10000) },
-            new[] { "Pick", "Work", "Shop" }.SelectMany(job => new[] {
-                Text("Content/MakeMoney/" + job + "/Rank/Number"), Text("Content/MakeMoney/" + job + "/Cost/Number") }));
+            RanksAndCosts("Pick", "Work", "Shop"));
         Click("Content/MakeMoney/Pick/Upgrade");
         Assert.Equal(("0", "2"), (Gold(), Text("Content/MakeMoney/Pick/Rank/Number")));
         Assert.Equal(new[] { ShowUIManage.hint_GoldLack }, Hints());

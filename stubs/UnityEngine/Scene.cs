@@ -21,8 +21,8 @@ namespace UnityEngine {
         // Awoken and waiting for Start; started and getting Update.
         private static readonly List<MonoBehaviour> pending = new List<MonoBehaviour>();
         private static readonly List<MonoBehaviour> live = new List<MonoBehaviour>();
-        private static readonly List<(double due, long order, GameObject owner, Action run)> timers = new List<(double, long, GameObject, Action)>();
-        private static long order;
+        // Kept in time order; timers due at the same time run in the order they were set.
+        private static readonly List<(double due, GameObject owner, Action run)> timers = new List<(double, GameObject, Action)>();
 
         public static void LoadScene(params GameObject[] sceneRoots) {
             roots.AddRange(sceneRoots);
@@ -52,14 +52,11 @@ namespace UnityEngine {
             foreach (var behaviour in live.ToList().Where(b => !b.gameObject.destroyed)) {
                 Send(behaviour, "Update");
             }
-            while (true) {
-                var due = timers.Where(t => t.due <= time).OrderBy(t => t.due).ThenBy(t => t.order).ToList();
-                if (due.Count == 0) {
-                    break;
-                }
-                timers.Remove(due[0]);
-                if (!due[0].owner.destroyed) {
-                    due[0].run();
+            while (timers.Count > 0 && timers[0].due <= time) {
+                var next = timers[0];
+                timers.RemoveAt(0);
+                if (!next.owner.destroyed) {
+                    next.run();
                 }
             }
             key = KeyCode.None;
@@ -104,7 +101,8 @@ namespace UnityEngine {
         }
 
         internal static void Schedule(GameObject owner, float delay, Action run) {
-            timers.Add((time + delay, order++, owner, run));
+            double due = time + delay;
+            timers.Insert(timers.FindLastIndex(t => t.due <= due) + 1, (due, owner, run));
         }
 
         internal static void Send(MonoBehaviour behaviour, string message, params object[] args) {
