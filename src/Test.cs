@@ -112,8 +112,11 @@ public class Test : MonoBehaviour
         // right away.
         m_Text.text = "暂无广告";
         WindRewardVideoAdvertisement.Instance().LoadRequest(AdsID);
-        // Runs on every close. RewardInfo is only logged here.
-        VIPManage.instance.AdsClose();
+        // Only an ad watched to its end grants VIP time.
+        if (info.isComplete)
+        {
+            VIPManage.instance.AdsClose();
+        }
     }
 
     //视频加载失败回调;

@@ -1,5 +1,6 @@
 // A plain stand-in of the Wind rewarded-video ad SDK, with no network and no ads shown: every load
-// succeeds at once and makes its placement ready; playing an ad reports its start, end and close.
+// succeeds at once and makes its placement ready; playing an ad reports its start, end and close,
+// with the ad watched to its end.
 using System.Collections.Generic;
 
 namespace Wind.Advertisements {
@@ -15,6 +16,8 @@ namespace Wind.Advertisements {
     }
 
     public class RewardInfo {
+        // Whether the ad was watched to its end; only then is the reward earned.
+        public bool isComplete;
     }
 
     public class WindRewardVideoAdvertisement {
@@ -79,7 +82,7 @@ namespace Wind.Advertisements {
             ready.Remove(placementId);
             play?.Invoke(placementId);
             videoPlayEnd?.Invoke(placementId);
-            closed?.Invoke(placementId, new RewardInfo());
+            closed?.Invoke(placementId, new RewardInfo { isComplete = true });
         }
     }
 }
