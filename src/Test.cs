@@ -97,7 +97,7 @@ public class Test : MonoBehaviour
         Debug.Log("C# [OnAdPlayEndCallback:]" + placementId);
     }
 
-    [MonoPInvokeCallback(typeof(OnAdClickedDelegate))]
+    [MonoPInvokeCallback(typeof(WindRewardVideoAdvertisement.OnAdClicked_Delegate))]
     void OnAdClickedCallback(string placementId)
     {
         Debug.Log("C# [OnAdClickedCallback:]" + placementId);
@@ -127,17 +127,5 @@ public class Test : MonoBehaviour
         // A failed load keeps the "no ad" label, and the 3 s loop keeps retrying.
         m_Text.text = "暂无广告";
     }
-
-    /// <summary>
-    /// The attribute on OnAdClickedCallback refers to this private delegate type.
-    /// </summary>
-    private delegate void OnAdClickedDelegate(string placementId);
-    public delegate void OnAdClicked_Delegate(string placementId);
-    public delegate void OnAdClosed_Delegate(string placementId, RewardInfo info);
-    public delegate void OnAdLoadFailed_Delegate(string placementId, Error error);
-    public delegate void OnAdLoadSuccess_Delegate(string placementId);
-    public delegate void OnAdPlayFailed_Delegate(string placementId, Error error);
-    public delegate void OnAdPlay_Delegate(string placementId);
-    public delegate void OnAdVideoPlayEnd_Delegate(string placementId);
 
 }
