@@ -46,18 +46,18 @@ public class Test : MonoBehaviour
 
         m_Button.onClick.AddListener(buttonOnClick);
         // Starts a loop that requests a new load every 3 s for as long as this object lives.
-        StartCoroutine(AdsJZ());
+        StartCoroutine(AdsLoad());
     }
 
     //广告加载
-    private IEnumerator AdsJZ()
+    private IEnumerator AdsLoad()
     {
         yield return new WaitForSeconds(3f);
         //加载广告
         //开始广告加载
         WindRewardVideoAdvertisement.Instance().LoadRequest(AdsID);
         // Each run starts the next one, which keeps the 3 s load loop going.
-        StartCoroutine(AdsJZ());
+        StartCoroutine(AdsLoad());
     }
 
     private void buttonOnClick()
