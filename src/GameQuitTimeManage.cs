@@ -169,7 +169,7 @@ public class GameQuitTimeManage : MonoBehaviour
         string str_2 = gold.ToString("N0");
         if (b)
         {
-            string str = ShowUIManage.detail_GameStart + "\n\n您已离线 <color=red>" + str_1 + "</color> 秒\n获得金币 <color=red>" + str_2 + "</color>"; ;
+            string str = ShowUIManage.detail_GameStart + "\n\n您已离线 <color=red>" + str_1 + "</color> 秒\n获得金币 <color=red>" + str_2 + "</color>";
             ShowUIManage.instance.ShowDetail(str);
         }
         else
