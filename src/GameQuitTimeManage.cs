@@ -162,14 +162,14 @@ public class GameQuitTimeManage : MonoBehaviour
     }
 
     //GameStart_Info
-    private void GameStart_Info(bool b, long interval, long gold)
+    private void GameStart_Info(bool showOffline, long interval, long gold)
     {
         // N0 adds group separators using the current culture.
-        string str_1 = interval.ToString("N0");
-        string str_2 = gold.ToString("N0");
-        if (b)
+        string intervalText = interval.ToString("N0");
+        string goldText = gold.ToString("N0");
+        if (showOffline)
         {
-            string str = ShowUIManage.detail_GameStart + "\n\n您已离线 <color=red>" + str_1 + "</color> 秒\n获得金币 <color=red>" + str_2 + "</color>";
+            string str = ShowUIManage.detail_GameStart + "\n\n您已离线 <color=red>" + intervalText + "</color> 秒\n获得金币 <color=red>" + goldText + "</color>";
             ShowUIManage.instance.ShowDetail(str);
         }
         else
